@@ -11,6 +11,8 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using LogLevel = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel;
 
+[assembly: BootstrapperApplication(typeof(Ralnelix.Rc2dSuite.Installer.UI.InstallerUiBootstrapper))]
+
 namespace Ralnelix.Rc2dSuite.Installer.UI
 {
     public class InstallerUiBootstrapper : BootstrapperApplication
@@ -20,8 +22,6 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
 
         internal MainWindow MainWindow { get; set; }
         internal IntPtr MainWindowHandle { get; private set; }
-
-        private string _installerOrUpdaterTitle;
 
         protected override void Run()
         {
@@ -45,7 +45,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
                 string bundleName = Engine.StringVariables["WixBundleName"];
                 // The Updater suffix is used only for an Install run with CheckUpdates set. Every
                 // other action gets the Installer suffix.
-                _installerOrUpdaterTitle = Command.Action == LaunchAction.Install && Engine.NumericVariables["CheckUpdates"] == 1 ?
+                MainWindowViewModel.InstallerOrUpdaterTitle = Command.Action == LaunchAction.Install && Engine.NumericVariables["CheckUpdates"] == 1 ?
                     bundleName + " " + Resources.Updater : bundleName + " " + Resources.Installer;
 
                 Engine.Log(LogLevel.Verbose, "Creating UI");
@@ -97,7 +97,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
                 return false;
 
             Engine.Log(LogLevel.Error, Resources.InstallerRunningAlreadyMessage);
-            MessageBox.Show(Resources.InstallerRunningAlreadyMessage, _installerOrUpdaterTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+            MessageBox.Show(Resources.InstallerRunningAlreadyMessage, MainWindowViewModel.InstallerOrUpdaterTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
             return true;
         }
 

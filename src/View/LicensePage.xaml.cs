@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Ralnelix.Rc2dSuite.Installer.UI.ViewModel;
 using System.Security.Policy;
-using DevExpress.Mvvm.Native;
 
 namespace Ralnelix.Rc2dSuite.Installer.UI.View
 {
