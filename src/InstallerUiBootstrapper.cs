@@ -51,6 +51,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
                 Engine.Log(LogLevel.Verbose, "Creating UI");
                 var mainWindowViewModel = new MainWindowViewModel(this);
                 MainWindow = new MainWindow() { DataContext = mainWindowViewModel };
+                MainWindow.Closed += (sender, e) => MainWindow.Dispatcher.InvokeShutdown();
                 // EnsureHandle creates the native handle without showing the window, so
                 // MainWindowHandle is valid even when Display is None or Embedded.
                 MainWindowHandle = new WindowInteropHelper(MainWindow).EnsureHandle();

@@ -24,6 +24,15 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.Tests
 
         public string UpdateSource { get; private set; }
 
+        /// <summary>
+        /// A version as Burn passes it: four 16-bit parts in one number.
+        /// </summary>
+        public static long Pack(string version)
+        {
+            var parts = System.Version.Parse(version);
+            return ((long) parts.Major << 48) | ((long) parts.Minor << 32) | ((long) parts.Build << 16) | (long) parts.Revision;
+        }
+
         public int GetVariableNumeric(string wzVariable, out long pllValue)
         {
             return Numeric.TryGetValue(wzVariable, out pllValue) ? 0 : NotFound;

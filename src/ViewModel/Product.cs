@@ -7,6 +7,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.ViewModel
     public class Product : Mvvm.BindableBase
     {
         private bool _install;
+        private InstallState _installState;
 
         public string Id { get; set; }
 
@@ -34,5 +35,18 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.ViewModel
         public string ParentProductId { get; set; }
 
         public string Prerequisite { get; set; }
+
+        /// <summary>
+        /// How far the engine has got with the product's package while it applies.
+        /// </summary>
+        public InstallState InstallState
+        {
+            get => _installState;
+            set
+            {
+                _installState = value;
+                OnPropertyChanged(() => InstallState);
+            }
+        }
     }
 }
