@@ -357,8 +357,9 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.ViewModel
 
         private void OnDetectRelatedBundle(object sender, DetectRelatedBundleEventArgs e)
         {
-            RelatedBundleState = e.Version > BundleVersion ? RelatedBundleState.HigherVersion
-                : e.Version < BundleVersion ? RelatedBundleState.LowerVersion
+            var comparison = e.Version.CompareTo(BundleVersion);
+            RelatedBundleState = comparison > 0 ? RelatedBundleState.HigherVersion
+                : comparison < 0 ? RelatedBundleState.LowerVersion
                 : RelatedBundleState.SameVersion;
 
             if (RelatedBundleState == RelatedBundleState.SameVersion)
@@ -459,13 +460,16 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.ViewModel
                         _bootstrapper.Exit();
                     }
                 }
-                else if (IsUpdateRun && UpdateState != BootStrapperUpdate.Available)
+                else if (IsUpdateRun)
                 {
-                    _bootstrapper.ShowErrorAndClose(Resources.AllProductsUpToDateMessage);
-                }
-                else if (IsUpdateRun && _bootstrapper.Engine.NumericVariables["ShowUpdatesScreen"] == 1)
-                {
-                    CurrentPage = WizardPageType.BootStrapperUpdate;
+                    if (UpdateState != BootStrapperUpdate.Available)
+                    {
+                        _bootstrapper.ShowErrorAndClose(Resources.AllProductsUpToDateMessage);
+                    }
+                    else if (_bootstrapper.Engine.NumericVariables["ShowUpdatesScreen"] == 1)
+                    {
+                        CurrentPage = WizardPageType.BootStrapperUpdate;
+                    }
                 }
             });
         }
