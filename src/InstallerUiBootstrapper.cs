@@ -60,12 +60,14 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
                 // non-full runs check it before detection starts.
                 if (CheckInstallerRunningAlready() || ((Command.Action == LaunchAction.Uninstall || Command.Display != Display.Full) && mainWindowViewModel.CheckApplicationsRunning()))
                     Exit();
+                else
+                {
+                    ExecutePackageComplete += OnExecutePackageComplete;
+                    Engine.Detect();
 
-                ExecutePackageComplete += OnExecutePackageComplete;
-                Engine.Detect();
-
-                if (Command.Display == Display.Full || Command.Display == Display.Passive)
-                    MainWindow.Show();
+                    if (Command.Display == Display.Full || Command.Display == Display.Passive)
+                        MainWindow.Show();
+                }
 
                 // Blocks until the dispatcher is shut down, so Run returns only after the UI has
                 // finished.
@@ -74,6 +76,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
             catch (Exception ex)
             {
                 Engine.Log(LogLevel.Error, ex.ToString());
+                Engine.Quit(ex.HResult);
             }
         }
 

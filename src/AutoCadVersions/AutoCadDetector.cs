@@ -31,9 +31,9 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.AutoCadVersions
                     {
                         installedVersions.Add(new AutoCadProduct(displayName.ToString(), displayVersion.ToString()));
                     }
-                    // Close the key when it is no longer needed.  It signals the os to free system resources
-                    autoCadKey.Close();
                 }
+                // Close the key when it is no longer needed.  It signals the os to free system resources
+                autoCadKey.Close();
             }
 
             return installedVersions;

@@ -136,15 +136,6 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.View
                 return;
             }
 
-            // Deselecting a product deselects all of its features and sets each of their engine
-            // variables to "FALSE".
-            if (!product.IsFeature)
-            {
-                mainWindowViewModel.ProductListViewModel.Products
-                    .Where(p => p.ParentProductId == product.Id)
-                    .ForEach(f => UpdateFeatureSelection(mainWindowViewModel, f, false));
-            }
-
             // Products that are still selected and name this one as their prerequisite block the
             // deselection.
             List<string> dependentProductNames = mainWindowViewModel.ProductListViewModel.Products
@@ -160,6 +151,16 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.View
                     "Please deselect these product(s) before deselecting " + product.Name + ".",
                     MainWindowViewModel.InstallerOrUpdaterTitle);
                 e.Handled = true;
+                return;
+            }
+
+            // Deselecting a product deselects all of its features and sets each of their engine
+            // variables to "FALSE".
+            if (!product.IsFeature)
+            {
+                mainWindowViewModel.ProductListViewModel.Products
+                    .Where(p => p.ParentProductId == product.Id)
+                    .ForEach(f => UpdateFeatureSelection(mainWindowViewModel, f, false));
             }
         }
     }
