@@ -13,11 +13,11 @@ namespace Ralnelix.Rc2dSuite.Installer.UI.AutoCadVersions
         {
             // Matches uninstall subkey names whose first and last GUID groups are fixed, with
             // optional surrounding braces or parentheses. Only upper-case hex digits match.
-            var vGUID = new Regex(@"^[({]?28B89EEF-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{4}-CF3F3A09B77D[})]?$");
+            var autoCadProductCodePattern = new Regex(@"^[({]?28B89EEF-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{4}-CF3F3A09B77D[})]?$");
             List<AutoCadProduct> installedVersions = new List<AutoCadProduct>();
 
-            string strKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
-            WinRegistryUtils.GetKeys(RegistryHive.LocalMachine, strKeyPath, vGUID, out List<RegistryKey> regKeys);
+            string uninstallKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
+            WinRegistryUtils.GetKeys(RegistryHive.LocalMachine, uninstallKeyPath, autoCadProductCodePattern, out List<RegistryKey> regKeys);
 
             foreach (var autoCadKey in regKeys)
             {
