@@ -31,11 +31,11 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
 
                 // Set to 1 only when an argument is exactly "-burn.related.upgrade", in any letter
                 // case. Partial matches do not count.
-                Engine.NumericVariables["BootstrapperUpgrade"] = (long)(args.Any(arg => new Regex(@"^-burn.related.upgrade$", RegexOptions.IgnoreCase).IsMatch(arg)) ? 1 : 0);
+                Engine.NumericVariables["BootstrapperUpgrade"] = args.Any(arg => new Regex(@"^-burn.related.upgrade$", RegexOptions.IgnoreCase).IsMatch(arg)) ? 1 : 0;
 
                 if (Command.Action == LaunchAction.Install)
                 {
-                    Engine.NumericVariables["CheckUpdates"] = (long)(args.Any(arg => new Regex(@"^CheckUpdates=1$", RegexOptions.IgnoreCase).IsMatch(arg)) ? 1 : 0);
+                    Engine.NumericVariables["CheckUpdates"] = args.Any(arg => new Regex(@"^CheckUpdates=1$", RegexOptions.IgnoreCase).IsMatch(arg)) ? 1 : 0;
                     // ShowUpdatesScreen follows CheckUpdates unless Burn passed
                     // "-burn.related.update", which forces it to 0.
                     Engine.NumericVariables["ShowUpdatesScreen"] = args.Any(arg => new Regex(@"^-burn.related.update$", RegexOptions.IgnoreCase).IsMatch(arg)) ?
@@ -164,7 +164,7 @@ namespace Ralnelix.Rc2dSuite.Installer.UI
                 int delaySeconds = delaySecondsBetweenPackages > 180 ? 180 : delaySecondsBetweenPackages; // just in case someone thinks "hmm, let's just wait an hour" - sure, sure
 
                 Engine.Log(LogLevel.Standard, $"Package '{e.PackageId}' completed. Sleeping for {delaySeconds} seconds...");
-                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(delaySeconds));
+                Thread.Sleep(TimeSpan.FromSeconds(delaySeconds));
             }
         }
     }

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Ralnelix.Rc2dSuite.Installer.UI.ViewModel;
-using System.Security.Policy;
 
 namespace Ralnelix.Rc2dSuite.Installer.UI.View
 {

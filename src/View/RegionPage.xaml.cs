@@ -1,5 +1,4 @@
 using Ralnelix.Rc2dSuite.Installer.UI.ViewModel;
-using System.Diagnostics.Eventing.Reader;
 using System.Windows;
 using System.Windows.Controls;
 
